@@ -110,12 +110,12 @@ public class Common
     }
 
     /// <summary>
-    /// Only the minutes and seconds components are shown and hours are dropped. 75 s gives "1:15",
-    /// and 3700 s gives "1:40".
+    /// Minutes are counted in full and seconds shown as two digits. 75 s gives "1:15", and 3700 s
+    /// gives "61:40".
     /// </summary>
     public static string SecondsToTime(float secs)
     {
         TimeSpan ts = TimeSpan.FromSeconds(secs);
-        return string.Format("{0:D1}:{1:D2}", ts.Minutes, ts.Seconds);
+        return string.Format("{0:D1}:{1:D2}", (int)ts.TotalMinutes, ts.Seconds);
     }
 }

@@ -341,7 +341,7 @@ public class ScriptRotor : MonoBehaviour
 	{
 		if ( SelectedCharacter.Locked )
 		{
-			if ( ScreenControler.PlayerCoins > SelectedCharacterPrice )
+			if ( ScreenControler.PlayerCoins >= SelectedCharacterPrice )
 			{
 				// The format gets the object's name as {0} and the price as {1}.
 				dialogBuy.ConfirmMessage = string.Format( SmartLocalization.LanguageManager.Instance.GetTextValue( "buy_confirm" ),
@@ -360,7 +360,7 @@ public class ScriptRotor : MonoBehaviour
 		if ( SelectedCharacter.Locked )
 		{
 			// Coins are checked again at confirmation time.
-			if ( ScreenControler.PlayerCoins > SelectedCharacterPrice )
+			if ( ScreenControler.PlayerCoins >= SelectedCharacterPrice )
 			{
 				ScriptAudio.PlaySound( unlockSound );
 				SelectedCharacter.Locked = false;

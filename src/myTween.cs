@@ -49,8 +49,7 @@ public static class myTween
 
 	public static float easeInBack( float start, float end, float value )
 	{
-		// This overload adds 9 to s, so it pulls back further than the Vector3 version.
-		float s = 1.70158f + 9.0f;
+		float s = 1.70158f;
 		end -= start;
 		return end * value * value * ( ( s + 1 ) * value - s ) + start;
 	}
