@@ -90,8 +90,8 @@ public class EnemyController : MonoBehaviour
         {
             // Enemies more than half the width plus 500 off either side are deactivated, which
             // returns them to the pool for GetFreeEnemy.
-            if ((enemy.transform.position.x > ((transform as RectTransform).rect.width / 2f + 500))
-                || (enemy.transform.position.x < -((transform as RectTransform).rect.width / 2f + 500)))
+            if ((enemy.transform.localPosition.x > ((transform as RectTransform).rect.width / 2f + 500))
+                || (enemy.transform.localPosition.x < -((transform as RectTransform).rect.width / 2f + 500)))
             {
                 enemy.gameObject.SetActive(false);
             }

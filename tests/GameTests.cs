@@ -120,6 +120,8 @@ public class GameTests
     {
         Run("click Play", "wait 2");
         Assert.Empty(Active<ScriptEnemy>());
+        // A screen-space canvas has its world origin at the screen's centre.
+        Active<ScreenControler>().Single().transform.position = new Vector3(540, 960, 0);
 
         Run("wait 0.2");
         ScriptEnemy enemy = Active<ScriptEnemy>().Single();
@@ -128,6 +130,9 @@ public class GameTests
         Assert.True(position.x * enemy.GetComponent<Rigidbody2D>().velocity.x < 0);
         Assert.Contains(position.y, new[] { -500f, -300f, -100f, 100f, 300f });
 
+        enemy.transform.localPosition = new Vector3(600, position.y, 0);
+        Run("wait 0.02");
+        Assert.True(enemy.gameObject.activeSelf);
         enemy.transform.localPosition = new Vector3(1100, position.y, 0);
         Run("wait 0.02");
         Assert.False(enemy.gameObject.activeSelf);
