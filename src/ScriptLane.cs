@@ -19,7 +19,7 @@ public class ScriptLane : MonoBehaviour
 
 	private void Awake()
 	{
-		( GetComponent<Renderer>() as LineRenderer ).SetVertexCount( vertexCount );
+		GetComponent<LineRenderer>().SetVertexCount( vertexCount );
 	}
 
 	private void OnEnable()
@@ -57,7 +57,7 @@ public class ScriptLane : MonoBehaviour
 	{
 		// Example: width 220. Vertex -15 gives offset 95, t = pi*95/220 ≈ 1.36 and sin ≈ 0.98. The
 		// endpoints get sin 0 and sin pi, so they stay at y = 0.
-		float width = ( lineOffsetX[( int )vertexCount - 1] - lineOffsetX[0] );
+		float width = ( lineOffsetX[vertexCount - 1] - lineOffsetX[0] );
 		for( int i = 0; i < lineOffsetX.Length; i++ )
 		{
 			float offset = ( lineOffsetX[i] - lineOffsetX[0] );
@@ -67,7 +67,7 @@ public class ScriptLane : MonoBehaviour
 			{
 				y = -y;
 			}
-			( GetComponent<Renderer>() as LineRenderer ).SetPosition( i, new Vector3( lineOffsetX[i], y, -1.0f ) );
+			GetComponent<LineRenderer>().SetPosition( i, new Vector3( lineOffsetX[i], y, -1.0f ) );
 		}
 	}
 }
