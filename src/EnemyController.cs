@@ -27,12 +27,12 @@ public class EnemyController : MonoBehaviour
         float height = (transform as RectTransform).rect.height;
         // Enemies are spaced evenly from the bottom edge. Height 1000 with 5 enemies gives a step
         // of 200 and y = -500, -300, -100, 100, 300.
-        float pos = height / (float)enemies.Length;
+        float step = height / enemies.Length;
         float y = -height / 2;
 
         for (int i = 0; i < enemies.Length; ++i)
         {
-            enemies[i].transform.localPosition = new Vector3(0, y + i * pos, enemies[i].transform.localPosition.z);
+            enemies[i].transform.localPosition = new Vector3(0, y + i * step, enemies[i].transform.localPosition.z);
         }
     }
 	
