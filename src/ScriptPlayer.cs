@@ -53,7 +53,7 @@ public class ScriptPlayer : MonoBehaviour
 	private bool isPaused;
 
 	public delegate void OnCoinCollectedEventHandler( ScriptPlayer sender );
-	public event OnDieEventHandler OnCoinCollected;
+	public event OnCoinCollectedEventHandler OnCoinCollected;
 
 	public delegate void OnDieEventHandler( ScriptPlayer sender );
 	public event OnDieEventHandler OnDie;
